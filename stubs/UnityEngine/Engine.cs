@@ -186,6 +186,14 @@ namespace UnityEngine
 			try { builder(); } finally { building = false; }
 			foreach (GameObject go in objects.ToArray())
 				if ((object)go.transform.parent == null) AwakeTree(go);
+			DestroyDue();
+		}
+		/// <summary>Destroys what is due; a scene load ends its frame this way too.</summary>
+		static void DestroyDue()
+		{
+			List<KeyValuePair<Object, float>> due = destroyQueue.FindAll(e => e.Value <= Time.time);
+			destroyQueue.RemoveAll(e => e.Value <= Time.time);
+			foreach (KeyValuePair<Object, float> e in due) DestroyNow(e.Key);
 		}
 		/// <summary>Destroys every object not kept by DontDestroyOnLoad, then builds the named scene.</summary>
 		internal static void LoadNow(string scene)
@@ -253,9 +261,7 @@ namespace UnityEngine
 					if (a.enabled) a.Step(Time.deltaTime);
 			Each("LateUpdate");
 
-			List<KeyValuePair<Object, float>> due = destroyQueue.FindAll(e => e.Value <= Time.time);
-			destroyQueue.RemoveAll(e => e.Value <= Time.time);
-			foreach (KeyValuePair<Object, float> e in due) DestroyNow(e.Key);
+			DestroyDue();
 			if (pendingLevel != null) LoadNow(pendingLevel);
 			Input.Clear();
 		}

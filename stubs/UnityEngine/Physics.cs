@@ -96,7 +96,16 @@ namespace UnityEngine
 	{
 		public Collider collider { get; private set; }
 		public ContactPoint[] contacts { get; private set; }
-		public GameObject gameObject { get { return collider.gameObject; } }
+		/// <summary>The object of the body the collider belongs to, else the collider's own.</summary>
+		public GameObject gameObject
+		{
+			get
+			{
+				for (Transform t = collider.transform; t != null; t = t.parent)
+					if (t.GetComponent<Rigidbody>() != null) return t.gameObject;
+				return collider.gameObject;
+			}
+		}
 		/// <summary>Made by the host: the other collider and the points of contact.</summary>
 		public Collision(Collider other, params ContactPoint[] contacts)
 		{
