@@ -46,7 +46,8 @@ public class Powerup : MonoBehaviour {
 		
 	}
 	/// <summary>
-	/// Clears any mines, missiles, oil slick or health the car holds before adding the new one.
+	/// Clears any mines, missiles, oil slick or health the car holds before adding the new one; held
+	/// missiles stay when the new one is missiles, so their shots can be reset.
 	/// </summary>
 	public void AwardPowerup(){
 		//Remove old powerup.
@@ -54,7 +55,8 @@ public class Powerup : MonoBehaviour {
 			Destroy(mine.gameObject);
 		}
 		foreach(Missile missile in Car.gameObject.GetComponentsInChildren<Missile>()){
-			Destroy(missile.gameObject);
+			if(type != PowerUpType.MISSILES)
+				Destroy(missile.gameObject);
 		}
 		foreach(OilSlickPowerup slick in Car.gameObject.GetComponentsInChildren<OilSlickPowerup>()){
 			Destroy(slick.gameObject);
