@@ -175,7 +175,7 @@ namespace UnityEngine
 			float[] n = new float[3];
 			n[axis] = dir[axis] > 0 ? -1 : 1;
 			normal = new Vector3(n[0], n[1], n[2]);
-			return near <= far && near >= 0;
+			return near <= far && near > 0;
 		}
 	}
 
