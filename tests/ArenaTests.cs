@@ -77,6 +77,8 @@ public class ArenaTests : GameTest {
 		Assert.Equal(0.02f, car.rigidbody.velocity.y, 3);
 		Find<OutsideOfArenaDetectionBelow>().SendMessage("OnCollisionEnter", new Collision(Part(car)));
 		Assert.Equal(new Vector3(0, 5, 0), car.transform.position);
+		UICamera.Click(Find<HUD>().gameObject);
+		Assert.Equal(6.6f, car.transform.position.y, 3);
 	}
 
 	[Fact]
@@ -138,6 +140,8 @@ public class ArenaTests : GameTest {
 		helper.SendMessage("OnTriggerExit", Part(Car(0)));
 		Assert.False(helper.helper.gameObject.activeSelf);
 		exit.SendMessage("OnTriggerEnter", Part(Car(1)));
+		Host.Run(1.1f);
+		Assert.False(exit.disabledCollider.enabled);
 		exit.SendMessage("OnTriggerEnter", Part(Car(0)));
 		Host.Run(0.9f);
 		Assert.False(exit.disabledCollider.enabled);

@@ -22,8 +22,8 @@ namespace UnityEngine
 		public Color color = Color.white;
 		public Texture mainTexture;
 		internal Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
-		public Material() { }
-		public Material(Material source)
+		internal Material() { }
+		internal Material(Material source)
 		{
 			name = source.name;
 			color = source.color;

@@ -79,7 +79,6 @@ namespace UnityEngine
 		public int layer;
 		readonly Transform ownTransform;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -201,13 +200,13 @@ namespace UnityEngine
 		public Renderer renderer { get { return go.renderer; } }
 
 		public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
-		public T[] GetComponents<T>() where T : Component { return go.GetComponents<T>(); }
+		internal T[] GetComponents<T>() where T : Component { return go.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() where T : Component { return go.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return go.GetComponentsInChildren<T>(); }
-		public void SendMessage(string methodName) { go.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
+		internal void SendMessage(string methodName) { go.SendMessage(methodName); }
+		internal void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
 		public void BroadcastMessage(string methodName) { go.BroadcastMessage(methodName); }
-		public void BroadcastMessage(string methodName, object parameter) { go.BroadcastMessage(methodName, parameter); }
+		internal void BroadcastMessage(string methodName, object parameter) { go.BroadcastMessage(methodName, parameter); }
 
 		/// <summary>A copy for Instantiate; the engine's own components copy all their state.</summary>
 		internal virtual Component CloneFor(GameObject owner)
@@ -305,7 +304,7 @@ namespace UnityEngine
 			get { return (object)parentTransform == null ? localRot : parentTransform.rotation * localRot; }
 			set { localRotation = (object)parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		internal Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
