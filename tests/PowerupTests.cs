@@ -13,12 +13,10 @@ public class PowerupTests : GameTest {
 	public void SpawnPointPutsOutOnePickupThatGivesItsKindInPlaceOfTheHeldOne() {
 		Level(0, 1);
 		PowerupSpawnPoint spawn = Find<PowerupSpawnPoint>();
-		spawn.CancelInvoke();
-		spawn.InvokeRepeating("CheckAndSpawn", 0.5f, 1f);
-		Host.Run(0.6f);
+		Host.Run(20f);
 		GameObject pickup = spawn.currentPowerup;
-		Assert.NotNull(pickup);
-		Host.Run(1f);
+		Assert.True(pickup != null);
+		Host.Run(20f);
 		Assert.Same(pickup, spawn.currentPowerup);
 		GameVehicle player = Car(0);
 		Give(player, Powerup.PowerUpType.MINES);
@@ -78,6 +76,7 @@ public class PowerupTests : GameTest {
 	[Fact]
 	public void MissilesFireAtTheNearestComputerCarAheadThreeTimes() {
 		Level(0, 1);
+		foreach (PowerupSpawnPoint spawn in Object.FindObjectsOfType(typeof(PowerupSpawnPoint))) spawn.CancelInvoke();
 		GameVehicle player = Car(0);
 		Place(player, 0, 0);
 		Place(Car(5), 10, 40);
