@@ -145,6 +145,7 @@ public class Missile : MonoBehaviour
         // Post-decrement: compares the value before this shot, so shots = 2 allows three launches.
         if (shots-- <= 0)
         {
+            CancelInvoke();
             Destroy(this.gameObject);
         }
         else

@@ -100,6 +100,7 @@ public class PowerupTests : GameTest {
 		Host.Run(1.1f);
 		Host.Release(KeyCode.Space);
 		Host.Frame();
+		Assert.Equal(3, Object.FindObjectsOfType(typeof(MissileAcceleration)).Length);
 		Host.Frame();
 		Assert.Null(player.GetComponentInChildren<Missile>());
 	}
