@@ -374,6 +374,7 @@ public static class Scenes {
 		Button("DebugWin", root).AddComponent<DebugWin>();
 		ShowGUIHelper helper = Obj("Helper", training.transform).AddComponent<ShowGUIHelper>();
 		helper.helper = Sprite("HelperSprite", root);
+		helper.helper.gameObject.SetActive(false);
 
 		GameObject intro = Obj("IntroAnimation", null);
 		intro.AddComponent<AudioSource>();

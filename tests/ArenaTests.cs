@@ -135,6 +135,7 @@ public class ArenaTests : GameTest {
 		TrainingAreaExit exit = Find<TrainingAreaExit>();
 		Assert.False(exit.disabledCollider.enabled);
 		ShowGUIHelper helper = Find<ShowGUIHelper>();
+		Assert.False(helper.helper.gameObject.activeSelf);
 		helper.SendMessage("OnTriggerEnter", Part(Car(0)));
 		Assert.True(helper.helper.gameObject.activeSelf);
 		helper.SendMessage("OnTriggerExit", Part(Car(0)));
