@@ -398,6 +398,7 @@ public static class Scenes {
 		next.AddComponent<ResultsNextLevel>();
 		GameObject replay = Button("Replay", results.transform);
 		replay.AddComponent<ResultsReplayLevel>();
+		replay.AddComponent<GotoScene>().scene = Level;
 		box.buttons = new UIButton[] { next.GetComponent<UIButton>(), replay.GetComponent<UIButton>() };
 		Obj("Score", results.transform).AddComponent<Score>().label = Label("ScoreLabel", results.transform);
 	}

@@ -40,6 +40,12 @@ public class ArenaTests : GameTest {
 		Assert.Equal(new Color(4 / 255f, 250 / 255f, 1f), box.star1.color);
 		Assert.False(box.buttons[0].gameObject.activeSelf);
 		Assert.True(box.buttons[1].gameObject.activeSelf);
+		UICamera.Click(box.buttons[1].gameObject);
+		Host.Run(0.9f);
+		Assert.Equal("Results", Application.loadedLevelName);
+		Host.Run(0.2f);
+		Assert.Equal(Scenes.Level, Application.loadedLevelName);
+		Assert.Equal(6, CharacterData.currLevel);
 		Results(6, true, 90, 30);
 		Host.Run(5f);
 		Assert.Equal(new Color(4 / 255f, 250 / 255f, 1f), Find<ResultsBox>().star1.color);
