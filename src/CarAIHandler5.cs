@@ -96,9 +96,9 @@ public class AI : CarExternalInput {
 
 	void RunAway()
 	{
-		// Flees by turning away from the target while the angle is over 35 degrees, then drives
-		// nearly straight.
-		float angle = Vector3.Angle(transform.forward, target.transform.position - transform.position);
+		// Flees by turning while its heading is over 35 degrees off the way away from the target,
+		// then drives nearly straight.
+		float angle = Vector3.Angle(transform.forward, transform.position - target.transform.position);
 		if (angle > 35) {
 			transform.Rotate(0, -angle / 60.0f, 0);
 
@@ -167,6 +167,7 @@ public class AI : CarExternalInput {
 				else if (relativePoint.x > 0) {
 					m_targetSteer = UnityEngine.Random.value;
 				}
+				m_nextSteerTime = Time.time + this.steerInterval + UnityEngine.Random.Range(-steerIntervalMargin, steerIntervalMargin);
 			}
 			
 		}
@@ -182,7 +183,7 @@ public class AI : CarExternalInput {
 		AI[] cars = GameObject.FindGameObjectWithTag ("Cars").GetComponentsInChildren<AI>();
 		if (CharacterData.currLevel != 0 && cars.Length == 1 && !angry) {
 			angry = true;
-			m_CarControl.airDrag *= 0.25f;
+			m_CarControl.airDrag /= 25f;
 			m_CarControl.motorMax *= 10f;
 		}
 

@@ -69,14 +69,22 @@ public class LevelTests : GameTest {
 		Assert.Equal(25f, control.airDrag, 4);
 		Place(ai, 0, 0);
 		Place(Car(0), 10, 5);
-		float angle = AngleToPlayer(ai);
-		Host.Run(0.3f);
+		float angle = AngleToPlayer(ai), steer = control.steerInput, step = 0;
+		for (int frame = 0; frame < 18; frame++) {
+			Host.Frame();
+			float change = control.steerInput - steer;
+			Assert.True(change * step >= 0);
+			if (change != 0) step = change;
+			steer = control.steerInput;
+		}
 		Assert.True(AngleToPlayer(ai) < angle - 5);
 		Assert.True(control.motorInput > 0);
 		ai.SendMessage("OnCollisionStay", new Collision(Part(Car(0)), new ContactPoint(ai.transform.position, Vector3.right)));
 		angle = AngleToPlayer(ai);
 		Host.Run(0.3f);
 		Assert.True(AngleToPlayer(ai) > angle + 5);
+		Host.Run(2f);
+		Assert.True(AngleToPlayer(ai) > 140);
 	}
 
 	[Fact]
@@ -90,6 +98,7 @@ public class LevelTests : GameTest {
 		ai.rigidbody.velocity = ai.transform.forward * 10;
 		Host.Run(2f);
 		Assert.Equal(1f, ai.GetComponent<CarControl>().motorMax, 4);
+		Assert.Equal(1f, ai.GetComponent<CarControl>().airDrag, 4);
 		Assert.Null(ai.GetComponentInChildren<Mines>());
 		Assert.Equal(3, Object.FindObjectsOfType(typeof(Explosive)).Length);
 	}
