@@ -94,7 +94,7 @@ public class Oil : MonoBehaviour
             // strip's sideways edges.
             Vector3 tan = Vector3.Cross(dir,  normal).normalized;
   
-            curr.posl = curr.pos + tan * width * 0.25f;
+            curr.posl = curr.pos + tan * width * 0.5f;
             curr.posr = curr.pos - tan * width*0.5f;
             curr.tangent = new Vector4(tan.x, tan.y, tan.z, 1.0f);
 

@@ -132,6 +132,7 @@ public class PowerupTests : GameTest {
 		Host.Run(0.6f);
 		Mesh mesh = Find<Oil>().GetComponent<MeshFilter>().mesh;
 		Assert.True(mesh.vertices.Length >= 8);
+		Assert.Equal(mesh.vertices[0].x + mesh.vertices[1].x, mesh.vertices[2].x + mesh.vertices[3].x, 3);
 		Assert.NotNull(Find<Oil>().GetComponent<MeshCollider>());
 
 		Find<Oil>().SendMessage("OnCollisionEnter", new Collision(Part(player)));
