@@ -115,6 +115,8 @@ public class LevelTests : GameTest {
 		Assert.True(victim.transform.Find("Body").GetComponent<Animation>().isPlaying);
 		Host.Frame();
 		Assert.NotEqual(camera, Camera.main.transform.position);
+		Hit(Car(1), player, 4);
+		Assert.True(player.Damage < 1);
 		Hit(player, victim, 4);
 		Assert.Equal(0.5f, victim.Damage, 4);
 
@@ -125,6 +127,7 @@ public class LevelTests : GameTest {
 		Assert.Equal(1f, Car(1).Damage);
 
 		Host.Run(2.1f);
+		Assert.Equal(camera, Camera.main.transform.position);
 		Hit(player, victim, 5);
 		Assert.True(victim.Damage < 0);
 		Host.Frame();
