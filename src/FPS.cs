@@ -20,7 +20,7 @@ public class FPS : MonoBehaviour {
 	// Update is called once per frame
 	void Update(){
 		timeleft -= Time.deltaTime;
-		accum += Time.timeScale /Time.deltaTime;
+		accum += Time.deltaTime > 0 ? Time.timeScale /Time.deltaTime : 0;
 		++frames;
 
 		// Interval ended - update GUI text and start new interval
