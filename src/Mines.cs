@@ -64,9 +64,9 @@ public class Mines : MonoBehaviour
 
             // Unparented so the mine stays where it drops instead of following the car.
             item.transform.parent = null;
-            // Pushes the mine backwards from the car.
-            item.GetComponent<Rigidbody>().AddForce(transform.parent.forward * -100);
             item.SetActive(true);
+            // Pushes the mine backwards from the car, once it is active so the force takes.
+            item.GetComponent<Rigidbody>().AddForce(transform.parent.forward * -100);
 
         }
         else
