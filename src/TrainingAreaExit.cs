@@ -22,7 +22,7 @@ public class TrainingAreaExit : MonoBehaviour {
 		}
 	}
 	void OnTriggerEnter(Collider other) {
-		if(other.transform.parent.gameObject.tag=="Player"){
+		if(other.transform.parent != null && other.transform.parent.gameObject.tag=="Player"){
 			// Go runs one second after the player enters, enabling the collider and destroying
 			// this exit's parent.
 			Invoke("Go",1f);
