@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -83,7 +82,7 @@ public class AI : CarExternalInput {
 
 		// Range with int bounds excludes the maximum, so the index stays inside the array; an
 		// empty array would throw.
-		PowerupSpawnPoint powerupSpawnPoint = powerupSpawnPoints [(Int32)UnityEngine.Random.Range (0, powerupSpawnPoints.Length)];
+		PowerupSpawnPoint powerupSpawnPoint = powerupSpawnPoints [UnityEngine.Random.Range (0, powerupSpawnPoints.Length)];
 		if (powerupSpawnPoint.currentPowerup != null) {
 			this.target = powerupSpawnPoint.currentPowerup;
 		}

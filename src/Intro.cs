@@ -30,7 +30,7 @@ public class Intro : MonoBehaviour {
         Debug.Log(Screen.width);
         Vector3 v = transform.localPosition;
         // Scales depth by screen width relative to 960, so a 1920-wide screen doubles z.
-        v.z *= ((float)Screen.width) / 960.0f;
+        v.z *= Screen.width / 960.0f;
         transform.localPosition = v;
 
         yield return new WaitForSeconds(times[index]);

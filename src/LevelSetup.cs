@@ -72,7 +72,7 @@ public class LevelSetup : MonoBehaviour {
                 // If the player's character is already in the roster, character 3 takes that slot.
                 for (int c = 1; c < characters.Length; c++)
                 {
-                    if (characters[c] == (int)CharacterData.currCharacter)
+                    if (characters[c] == CharacterData.currCharacter)
                     {
                         characters[c] = 3;
                     }
@@ -92,7 +92,7 @@ public class LevelSetup : MonoBehaviour {
 
                 // Cludge - if we are the current character, put one of the levels baddies 
                 // in our place
-                if (characters[n] == (int)CharacterData.currCharacter)
+                if (characters[n] == CharacterData.currCharacter)
                 {
                     // Character 1 takes the slot if the row lists the player's character.
                     characters[n] = 1;
