@@ -12,9 +12,8 @@ public class Award : MonoBehaviour {
 		if(PlayerPrefs.HasKey("Award"+ atype) == false){
 			atype = 16;
 		}
-		int type = atype;
 		for(int i=0; i<icons.Length; i++){
-			icons [i].enabled = type == i;
+			icons [i].enabled = atype == i;
 		}
 	}
 }

@@ -57,8 +57,7 @@ using System.Collections.Generic;
 				animationNames.Add(clipState.name);
 			}
 			
-			string[] names = animationNames.ToArray();
-			return names;
+			return animationNames.ToArray();
 		}
 		
 		void playNextAnimation() {
@@ -92,7 +91,7 @@ using System.Collections.Generic;
 				}
 				this.lastDamage = currentHealth;
 			}
-			GameObject bit = (GameObject)Instantiate(
+			Instantiate(
 				GameObject.FindGameObjectWithTag("GameController").GetComponent<FXRefs>().DamageParticle, 
 					this.transform.position, 
 					Quaternion.identity
@@ -125,10 +124,9 @@ using System.Collections.Generic;
 		}
 		
 		void DoDead() {		
-			Vector3 topOfCar = transform.position;
 			GameObject fx = (GameObject)Instantiate(
 				GameObject.FindGameObjectWithTag("GameController").GetComponent<FXRefs>().DeadParticle, 
-				topOfCar, 
+				transform.position, 
 				Quaternion.identity
 				);
 			fx.transform.parent = transform;

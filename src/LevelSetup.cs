@@ -56,10 +56,6 @@ public class LevelSetup : MonoBehaviour {
         Vehicles[CharacterData.currCharacter].GetComponent<CarControl>().readUserInput = true;
         Destroy(Vehicles[CharacterData.currCharacter].GetComponent<AI>());
 
-        int baddie = LevelBaddie(CharacterData.currLevel, CharacterData.currCharacter);
-
-        int friend = baddies[7];
-
         if (CharacterData.currLevel == 6)
         {
             if (CharacterData.currCharacter == 0 || CharacterData.currCharacter == 1 || CharacterData.currCharacter == 6)

@@ -16,8 +16,7 @@ public class MissileAcceleration : MonoBehaviour {
         // Looks down up to 100 units; if the ground is within 1.25, lifts the missile by 1.25.
         if (Physics.Raycast(transform.position, -Vector3.up, out hit, 100.0f))
         {
-            float distance = hit.distance;
-            if (distance < 1.25f)
+            if (hit.distance < 1.25f)
             {
                 Vector3 v = transform.position;
                 v.y += 1.25f;

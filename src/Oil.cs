@@ -45,7 +45,6 @@ public class Oil : MonoBehaviour
         // immune.
         if (Time.time > col.gameObject.GetComponent<GameVehicle>().immuneToOilUntil)
         {
-            CarControl cc = col.gameObject.GetComponent<CarControl>();
             OilSkid os = col.gameObject.GetComponent<OilSkid>();
             if (os == null)
             {
@@ -143,8 +142,6 @@ public class Oil : MonoBehaviour
         Color[] colors = new Color[cnt * 4];
         Vector2[] uvs = new Vector2[cnt * 4];
         int[] tris = new int[cnt * 6];
-
-        int tricount = cnt;
 
         cnt = 0;
         for (int n = 0; n < numMarks && n < maxMarks; n++)
