@@ -24,7 +24,7 @@ public class GameMonitor : MonoBehaviour {
 		GameVehicle[] gv = cars.GetComponentsInChildren<GameVehicle> ();
 
 
-		bool playerWin = false;
+		bool playerLost = false;
 		// Excludes the player, so every other car must reach zero damage for the round to end this
 		// way.
 		int vehicleCount = gv.Length -1;
@@ -34,14 +34,13 @@ public class GameMonitor : MonoBehaviour {
 			// Damage counts down from 1.0, so zero or below means the car is destroyed.
 			if (g.Damage <= 0.0f)
 			{
-				// playerWin is set when the player's car is destroyed; the later branches treat it
-				// as the losing case, playing LoseSound and resetting the score.
-				if (g.gameObject.tag == "Player") {playerWin = true;} else {dead++;}
+				// The player's car destroyed is a loss: LoseSound plays and the score is reset.
+				if (g.gameObject.tag == "Player") {playerLost = true;} else {dead++;}
 				
 			}
 		}
 		
-		if (playerWin || (dead == vehicleCount) ) 
+		if (playerLost || (dead == vehicleCount) ) 
 		{
 
 			GameObject player = GameObject.FindGameObjectWithTag("Player");
@@ -68,8 +67,8 @@ public class GameMonitor : MonoBehaviour {
 			// The out transition at 3.5 s comes before the scene load at 6 s.
 			Invoke ("PlayOut", 3.5f);
 			Invoke ("End", 6.0f);
-			CharacterData.levelWon = !playerWin;
-			if (playerWin)
+			CharacterData.levelWon = !playerLost;
+			if (playerLost)
 			{
 				// Takes back any points scored during a lost level.
 				Score.score = scoreAtLevelStart;
@@ -80,10 +79,10 @@ public class GameMonitor : MonoBehaviour {
 			{
 				(o as AudioSource).volume = 0;
 			}
-			audio.clip = (playerWin) ?  LoseSound : WinSound;
+			audio.clip = (playerLost) ?  LoseSound : WinSound;
 			audio.volume = 1.0f;
 			audio.Play();
-			if (!playerWin)
+			if (!playerLost)
 			{
 				GameObject.FindGameObjectWithTag("GameController").BroadcastMessage("DoWin");
 			}
