@@ -115,20 +115,19 @@ public class LevelSetup : MonoBehaviour {
             }
         }
 
-        // A vehicle is kept only if its index appears in characters; isUsed is true when it should
-        // be destroyed.
+        // A vehicle is kept only if its index appears in characters.
         for (int b = 0; b < Vehicles.Length; b++)
         {
-            bool isUsed = true;
+            bool isUnused = true;
             for (int a = 0; a < characters.Length; a++)
             {
                 if (characters[a] == b)
                 {
-                    isUsed = false;
+                    isUnused = false;
                 }
             }
            
-            if (isUsed)
+            if (isUnused)
             {
                 Destroy(Vehicles[b].gameObject);
             }
