@@ -5,7 +5,7 @@ using Holoville.HOTween.Core;
 
 public class CamSmoothFollowNoClip : MonoBehaviour {
 
-	private int IgnoreDamageLayer;
+	private int WallsLayer;
 	private CamSmoothFollow csf;
 	private CarCameras cameraControl;
 	private Transform player;
@@ -26,7 +26,7 @@ public class CamSmoothFollowNoClip : MonoBehaviour {
 		HOTween.Init ();
 		HOTween.EnableOverwriteManager (true);
 		csf = GetComponent<CamSmoothFollow> ();
-		IgnoreDamageLayer = LayerMask.NameToLayer ("walls");
+		WallsLayer = LayerMask.NameToLayer ("walls");
 	}
 	
 	// Update is called once per frame
@@ -38,7 +38,7 @@ public class CamSmoothFollowNoClip : MonoBehaviour {
 			Ray ray = new Ray (player.position, (cam.position - player.position));
 			Debug.DrawRay (ray.origin, ray.direction*100, Color.black, 0.0125f);
 			RaycastHit hit;
-			if (Physics.Raycast (ray, out hit, cameraControl.viewDistance * 2.0f, 1 << IgnoreDamageLayer)) {
+			if (Physics.Raycast (ray, out hit, cameraControl.viewDistance * 2.0f, 1 << WallsLayer)) {
 				float newDistance = cameraControl.viewDistance - (hit.distance) +5.58f;
 				newDistance = Mathf.Clamp (newDistance, 0, cameraControl.viewDistance);
 
@@ -53,7 +53,7 @@ public class CamSmoothFollowNoClip : MonoBehaviour {
 				HOTween.To (csf, 3.0025f, new TweenParms ().Prop ("distance", cameraControl.viewDistance).Ease(EaseType.EaseOutQuint).Delay(0.7f));
 				HOTween.To (csf, 2.0025f, new TweenParms ().Prop ("height", cameraControl.viewHeight).Delay(0.2f));
 			}
-			if (Physics.Raycast (player.position, -player.transform.up, out hit, cameraControl.viewDistance * 2.0f, 1 << IgnoreDamageLayer)) {
+			if (Physics.Raycast (player.position, -player.transform.up, out hit, cameraControl.viewDistance * 2.0f, 1 << WallsLayer)) {
 				float newHeight = cameraControl.viewDistance + (hit.distance)+5.58f;
 				newHeight = Mathf.Clamp (newHeight, 0, cameraControl.viewDistance);
 
