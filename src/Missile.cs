@@ -51,7 +51,7 @@ public class Missile : MonoBehaviour
         {
           
             isTriggered = true;
-            DropMine();
+            FireMissile();
         }
     }
     public Transform AquirePlayerTarget()
@@ -99,7 +99,7 @@ public class Missile : MonoBehaviour
         }
         return target;
     }
-    void DropMine()
+    void FireMissile()
     {
         // The second clip plays only when the missile is aimed at the player.
         if (target == null || target.gameObject.tag != "Player")
