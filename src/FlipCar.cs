@@ -24,13 +24,13 @@ public class FlipCar : MonoBehaviour {
 	}
 
 	private void Monitor() {
-		float dist = transform.localEulerAngles.z ;
+		float roll = transform.localEulerAngles.z ;
 		// Maps the 0..360 roll angle to -180..180 so a tilt either way gives the same magnitude;
 		// 350 becomes -10, then 10.
-		if (dist > 180) 
-			dist -= 360;
-		dist = Mathf.Abs(dist);
-		if (dist > 60)
+		if (roll > 180) 
+			roll -= 360;
+		roll = Mathf.Abs(roll);
+		if (roll > 60)
 			flipCar();
 
 		// A car that moved less than one unit since the previous check is treated as stuck; the
