@@ -40,7 +40,7 @@ public class AI : CarExternalInput {
 	//cars
 	private GameVehicle gameVehicle;
 	private float collideHackDirection = -3f;
-	private AI.States state = AI.States.COLLISION;
+	private States state = States.COLLISION;
 	private float next_state_change = 0.0f;
 	private PowerupSpawnPoint[] powerupSpawnPoints;
 	private int ignoreDamageLayer;
@@ -64,7 +64,7 @@ public class AI : CarExternalInput {
 		this.m_nextRunAwayTime = float.MaxValue;
 
 		powerupSpawnPoints = GameObject.FindGameObjectWithTag ("PowerupSpawnPoints").GetComponentsInChildren<PowerupSpawnPoint> ();
-		gameVehicle = base.gameObject.GetComponent<GameVehicle> ();
+		gameVehicle = gameObject.GetComponent<GameVehicle> ();
 		// Starts the car slowed; nextState undoes this once, for the last car left, when the level
 		// is not 0.
 		m_CarControl.airDrag *= 25;
@@ -82,7 +82,7 @@ public class AI : CarExternalInput {
 
 		// Range with int bounds excludes the maximum, so the index stays inside the array; an
 		// empty array would throw.
-		PowerupSpawnPoint powerupSpawnPoint = powerupSpawnPoints [UnityEngine.Random.Range (0, powerupSpawnPoints.Length)];
+		PowerupSpawnPoint powerupSpawnPoint = powerupSpawnPoints [Random.Range (0, powerupSpawnPoints.Length)];
 		if (powerupSpawnPoint.currentPowerup != null) {
 			this.target = powerupSpawnPoint.currentPowerup;
 		}
@@ -123,7 +123,7 @@ public class AI : CarExternalInput {
 		// car switch to fleeing for one second.
 		if (Vector3.Distance (transform.position, target.transform.position) < 50 && target.rigidbody != null) {
 			if (target.rigidbody.velocity.magnitude > 10.0f && rigidbody.velocity.magnitude*2f<target.rigidbody.velocity.magnitude){
-				state = AI.States.RUNAWAY;
+				state = States.RUNAWAY;
 				next_state_change = Time.time + 1.0f;
 			}
 		}
@@ -154,19 +154,19 @@ public class AI : CarExternalInput {
 			transform.Rotate(0, angle / 60.0f, 0);
 			// throttle
 			if (Time.time > m_nextThrottleTime) {
-				m_targetThrottle = UnityEngine.Random.Range(0.6f, 1.0f);
-				m_nextThrottleTime = Time.time + this.throttleInterval + UnityEngine.Random.Range(-throttleIntervalMargin, this.throttleIntervalMargin);
+				m_targetThrottle = Random.Range(0.6f, 1.0f);
+				m_nextThrottleTime = Time.time + this.throttleInterval + Random.Range(-throttleIntervalMargin, this.throttleIntervalMargin);
 			}
 			// steer
 			if (Time.time > m_nextSteerTime) {
 				Vector3 relativePoint = transform.InverseTransformPoint(target.transform.position);
 				if (relativePoint.x < 0) {
-					m_targetSteer = -UnityEngine.Random.value;
+					m_targetSteer = -Random.value;
 				}
 				else if (relativePoint.x > 0) {
-					m_targetSteer = UnityEngine.Random.value;
+					m_targetSteer = Random.value;
 				}
-				m_nextSteerTime = Time.time + this.steerInterval + UnityEngine.Random.Range(-steerIntervalMargin, steerIntervalMargin);
+				m_nextSteerTime = Time.time + this.steerInterval + Random.Range(-steerIntervalMargin, steerIntervalMargin);
 			}
 			
 		}
@@ -187,15 +187,15 @@ public class AI : CarExternalInput {
 		}
 
 		// About one call in a hundred flips the collideHackDirection value.
-		if(UnityEngine.Random.value >0.99f){
-			collideHackDirection = UnityEngine.Random.value>0.5f?3f:-0.3f;
+		if(Random.value >0.99f){
+			collideHackDirection = Random.value>0.5f?3f:-0.3f;
 		}
 
 		if (target == player) {
 			Vector3 directionFromTarget = (transform.position - target.transform.position).normalized;
 			// Negative dot means this car is behind the player; then one call in a hundred grants
 			// missiles through the first powerup found, restoring its type afterwards.
-			if(Vector3.Dot(target.transform.forward, directionFromTarget)<0f && UnityEngine.Random.value>0.99f){
+			if(Vector3.Dot(target.transform.forward, directionFromTarget)<0f && Random.value>0.99f){
 				Debug.Log ("invisible +" +gameObject.name);
 				Powerup powerup = GameObject.FindGameObjectWithTag("PowerupSpawnPoints").GetComponentInChildren<Powerup>();
 				if(powerup!=null){
@@ -206,7 +206,7 @@ public class AI : CarExternalInput {
 					powerup.type = type;
 				}
 			}
-			if(gameVehicle.Damage < 0.2f || UnityEngine.Random.value > 0.9f)
+			if(gameVehicle.Damage < 0.2f || Random.value > 0.9f)
 			{
 				ObtainPowerUp();
 			}
@@ -216,26 +216,26 @@ public class AI : CarExternalInput {
 		if (target == null) {
 			ObtainPlayerTarget();
 		}
-		state = AI.States.ATTACK;
+		state = States.ATTACK;
 		next_state_change = Time.time + 1.0f;
 		// Mines and oil are dropped only while moving forward faster than 5, so they land behind
 		// the car.
 		if (Vector3.Dot (rigidbody.velocity, transform.forward) > 5) {
-			Mines mines = base.gameObject.GetComponentInChildren<Mines>();
+			Mines mines = gameObject.GetComponentInChildren<Mines>();
 			if(mines!=null){
 				mines.Trigger();		
 			}
-			OilSlickPowerup oilSlickPowerup = base.gameObject.GetComponentInChildren<OilSlickPowerup>();
+			OilSlickPowerup oilSlickPowerup = gameObject.GetComponentInChildren<OilSlickPowerup>();
 			if(oilSlickPowerup!=null){
 				oilSlickPowerup.Trigger();		
 			}
 		}
-		Health healthPowerup = base.gameObject.GetComponentInChildren<Health>();
+		Health healthPowerup = gameObject.GetComponentInChildren<Health>();
 		if(healthPowerup!=null){
 			healthPowerup.Trigger();		
 		}
 
-		Missile missile = base.gameObject.GetComponentInChildren<Missile>();
+		Missile missile = gameObject.GetComponentInChildren<Missile>();
 		if(missile!=null){
 			Transform missileTarget = missile.AquirePlayerTarget();
 			if(missileTarget!=null){
@@ -249,15 +249,15 @@ public class AI : CarExternalInput {
 		if (player != null) {
 			Color color = Color.blue;
 			switch (state) {
-			case AI.States.ATTACK:
+			case States.ATTACK:
 				color = Color.red;
 				break;
 
-			case AI.States.RUNAWAY:
+			case States.RUNAWAY:
 				color = Color.green;
 				break;
 
-			case AI.States.COLLISION:
+			case States.COLLISION:
 				color = Color.yellow;
 				break;
 			}
@@ -272,18 +272,18 @@ public class AI : CarExternalInput {
 
 			switch (state) {
 
-			case AI.States.COLLISION:
+			case States.COLLISION:
 				RandomMoves ();
 				break;
 
-			case AI.States.ATTACK:
+			case States.ATTACK:
 				if (target != null) {
 					
 					SteerToTarget ();
 				}
 				break;
 				
-			case AI.States.RUNAWAY:
+			case States.RUNAWAY:
 				if (target != null) {
 
 					RunAway ();
@@ -304,12 +304,12 @@ public class AI : CarExternalInput {
 	void RandomMoves() {
 		// steer
 		if (Time.time > m_nextSteerTime) {
-			if (UnityEngine.Random.value < steerStraightRandom) {
+			if (Random.value < steerStraightRandom) {
 				m_targetSteer = 0.0f;
 			} else {
-				m_targetSteer = UnityEngine.Random.Range(-1.0f, 1.0f);
+				m_targetSteer = Random.Range(-1.0f, 1.0f);
 			}
-			m_nextSteerTime = Time.time + this.steerInterval + UnityEngine.Random.Range(-steerIntervalMargin, steerIntervalMargin);
+			m_nextSteerTime = Time.time + this.steerInterval + Random.Range(-steerIntervalMargin, steerIntervalMargin);
 		}
 
 		// throttle
@@ -322,10 +322,10 @@ public class AI : CarExternalInput {
 			if (speed < 0.1f && m_targetBrake < 0.001f && m_targetGear != -1)
 				forwardChance *= 0.4f;
 
-			if (UnityEngine.Random.value < forwardChance) {
+			if (Random.value < forwardChance) {
 				// move forward
 				m_targetGear= 1;
-				m_targetThrottle = UnityEngine.Random.value; //0.0 to 1.0
+				m_targetThrottle = Random.value; //0.0 to 1.0
 				m_targetBrake = 0.0f;
 			}
 			else {
@@ -333,9 +333,9 @@ public class AI : CarExternalInput {
 				m_targetGear = -1;
 				m_targetBrake = 0.0f;
 				// Reverse throttle ranges 1 to 2, above the forward range.
-				m_targetThrottle = UnityEngine.Random.value + 1f;
+				m_targetThrottle = Random.value + 1f;
 			}
-			m_nextThrottleTime = Time.time + this.throttleInterval + UnityEngine.Random.Range(-throttleIntervalMargin, this.throttleIntervalMargin);
+			m_nextThrottleTime = Time.time + this.throttleInterval + Random.Range(-throttleIntervalMargin, this.throttleIntervalMargin);
 		}
 	}
 
@@ -349,7 +349,7 @@ public class AI : CarExternalInput {
 			// A slight turn each contact frame helps the car slide off what it touches.
 			transform.Rotate(0,1.0f,0);
 			if(collision.gameObject == this.player){
-				state = AI.States.RUNAWAY;
+				state = States.RUNAWAY;
 				// Hitting the player makes the car flee, for 3 seconds or 0.25 when angry.
 				this.next_state_change = this.angry ? Time.time + 0.25f : Time.time + 3f;
 
@@ -373,7 +373,7 @@ public class AI : CarExternalInput {
 					this.m_nextRunAwayTime = Time.maximumDeltaTime;
 					this.m_nextHomingTime = Time.time + 2.25f;
 				}
-				state = AI.States.COLLISION;
+				state = States.COLLISION;
 				this.next_state_change = this.angry ? Time.time + 0.25f : Time.time + 2f;
 			}
 		}
