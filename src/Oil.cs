@@ -11,11 +11,11 @@ public class Oil : MonoBehaviour
  	/// starts a new strip.
  	/// </summary>
  	class markSection {
-		public UnityEngine.Vector3 pos = UnityEngine.Vector3.zero;
-		public UnityEngine.Vector3 normal = UnityEngine.Vector3.zero;
-		public UnityEngine.Vector4 tangent = UnityEngine.Vector4.zero;
-		public UnityEngine.Vector3 posl = UnityEngine.Vector3.zero;
-		public UnityEngine.Vector3 posr = UnityEngine.Vector3.zero;
+		public Vector3 pos = Vector3.zero;
+		public Vector3 normal = Vector3.zero;
+		public Vector4 tangent = Vector4.zero;
+		public Vector3 posl = Vector3.zero;
+		public Vector3 posr = Vector3.zero;
 		public int lastIndex = 0;
 		public float intensity = 0.0f;
 	}
