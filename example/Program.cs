@@ -43,16 +43,16 @@ public static class Program {
 		for (float t = 0; t < 120 && Application.loadedLevelName == Scenes.Level; t += 1) {
 			Ram();
 			Run(1f);
-			if (Label<Clock>() == null)
+			if (FindOne<Clock>() == null)
 				break;
-			Console.WriteLine("clock " + Label<Clock>().label.text + "  score " + Label<Score>().label.text);
-			Console.Write(Label<CarsStatus>().label.text);
+			Console.WriteLine("clock " + FindOne<Clock>().label.text + "  score " + FindOne<Score>().label.text);
+			Console.Write(FindOne<CarsStatus>().label.text);
 		}
 
-		ResultsBox results = Label<ResultsBox>();
+		ResultsBox results = FindOne<ResultsBox>();
 		for (float t = 0; t < 60 && !results.buttons[1].gameObject.activeSelf; t += 1) {
 			Run(1f);
-			Console.WriteLine("health " + results.Health.text + "  clock " + results.Clock.text + "  score " + Label<Score>().label.text
+			Console.WriteLine("health " + results.Health.text + "  clock " + results.Clock.text + "  score " + FindOne<Score>().label.text
 				+ "  stars " + Star(results.star1) + Star(results.star2) + Star(results.star3));
 		}
 		if (results.buttons[0].gameObject.activeSelf) {
@@ -81,7 +81,7 @@ public static class Program {
 		return star.color.r == Color.grey.r && star.color.g == Color.grey.g ? "-" : "*";
 	}
 
-	static T Label<T>() where T : Component {
+	static T FindOne<T>() where T : Component {
 		return (T)Object.FindObjectOfType(typeof(T));
 	}
 
