@@ -13,7 +13,7 @@ public class CarsStatus : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		vehicles = cars.GetComponentsInChildren<GameVehicle>();
-		player = GameObject.FindGameObjectWithTag("Player").gameObject.GetComponent<GameVehicle>();
+		player = GameObject.FindGameObjectWithTag("Player").GetComponent<GameVehicle>();
 	}
 	
 	// Update is called once per frame
